@@ -477,7 +477,7 @@ public class Menus_Script_Handler : MonoBehaviour , IGSSInAppPurchases
 			UnlockEverything_Dialogue.SetActive (true);
 		}
 
-		for (int i = 0; i < playerPrefUnlockValue; i++)
+		for (int i = 0; i < playerPrefUnlockValue && i < level.Length; i++)
 		{
 			level[i].transform.GetChild (0).gameObject.SetActive( false );
 		}
