@@ -131,7 +131,6 @@ namespace UnityEngine
 	{
 		public float x, y, z;
 		public Vector3(float x, float y, float z) { this.x = x; this.y = y; this.z = z; }
-		public override string ToString() => $"({x}, {y}, {z})";
 	}
 
 	public struct Quaternion
@@ -174,11 +173,11 @@ namespace UnityEngine
 	[AttributeUsage(AttributeTargets.Field)]
 	public class SerializeField : Attribute { }
 
-	public enum KeyCode { None = 0, Escape = 27 }
+	public enum KeyCode { Escape = 27 }
 
 	public static class Time
 	{
-		public static float timeScale = 1, deltaTime, time;
+		public static float timeScale = 1, deltaTime;
 	}
 
 	public static class Input
@@ -275,7 +274,6 @@ namespace UnityEngine
 			keysNext.Clear();
 			Time.deltaTime = (float)Step * Time.timeScale;
 			clock += Step * Time.timeScale;
-			Time.time = (float)clock;
 			foreach (var b in Behaviours())
 				if (!b.started && b.enabled && b.gameObject.activeInHierarchy) { b.started = true; Send(b, "Start"); }
 			foreach (var b in Behaviours())
