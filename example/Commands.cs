@@ -4,6 +4,7 @@ using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
 using System.Reflection;
+using Invector.CharacterController;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -67,10 +68,10 @@ public static class Commands
 		: bool.TryParse(word, out var b) ? b
 		: word;
 
-	// The active object tagged <tag> touches the active object named <object>.
+	// The active object tagged <tag> that has a collider touches the active object named <object>.
 	static void Trigger(string name, string tag)
 	{
-		var toucher = Active().Select(a => a.go).FirstOrDefault(g => g.CompareTag(tag));
+		var toucher = Active().Select(a => a.go).FirstOrDefault(g => g.CompareTag(tag) && g.GetComponent<Collider>() != null);
 		var touched = GameObject.Find(name);
 		if (toucher == null || touched == null) Console.WriteLine($"No active object named {name} and one tagged {tag}");
 		else touched.SendMessage("OnTriggerEnter", toucher.GetComponent<Collider>());
@@ -78,11 +79,20 @@ public static class Commands
 
 	static void Show()
 	{
+		if (Time.timeScale != 1) Console.WriteLine("time scale " + Time.timeScale);
 		foreach (var (go, depth) in Active())
 		{
 			var text = go.GetComponent<Text>();
+			var image = go.GetComponent<Image>();
+			var animator = go.GetComponent<Animator>();
+			var player = go.GetComponent<vThirdPersonController>();
+			var weapon = go.GetComponent<vShooterWeapon>();
 			var button = go.GetComponent<Button>();
 			Console.WriteLine(new string(' ', 2 * depth) + go.name + (text != null ? $" \"{text.text}\"" : "")
+				+ (image != null && image.sprite != null ? $" (sprite {image.sprite.name})" : "")
+				+ (animator != null && animator.enabled ? " (animating)" : "")
+				+ (player != null ? $" (health {player.currentHealth}/{player.maxHealth}, stamina {player.currentStamina}/{player.maxStamina})" : "")
+				+ (weapon != null ? $" (ammo {weapon.ammo})" : "")
 				+ (button != null && !button.interactable ? " [not interactable]" : ""));
 		}
 	}

@@ -204,7 +204,11 @@ namespace UnityEngine
 	{
 		static int level;
 		public static int vSyncCount, antiAliasing;
-		public static void SetQualityLevel(int index, bool applyExpensiveChanges) => level = index;
+		public static void SetQualityLevel(int index, bool applyExpensiveChanges)
+		{
+			level = index;
+			Debug.Log("Quality level: " + index);
+		}
 		public static int GetQualityLevel() => level;
 	}
 
