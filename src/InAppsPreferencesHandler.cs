@@ -45,9 +45,9 @@ public class InAppsPreferencesHandler : MonoBehaviour
         {
             StoreButtons[1].GetComponent<Button>().interactable = false;
         }
-        // All levels are treated as unlocked only when the saved count equals the menu's level
+        // All levels are treated as unlocked once the saved count reaches the menu's level
         // count; with no saved value it counts as 1.
-        if (PlayerPrefs.GetInt(MyGameConstants.unlockedLevelPref, 1) == Menus_Script_Handler.msh.level.Length)
+        if (PlayerPrefs.GetInt(MyGameConstants.unlockedLevelPref, 1) >= Menus_Script_Handler.msh.level.Length)
         {
             StoreButtons[2].GetComponent<Button>().interactable = false;
         }
@@ -64,7 +64,7 @@ public class InAppsPreferencesHandler : MonoBehaviour
         }
 
         // This button locks only when both the level unlock and all five robots are owned.
-        if (PlayerPrefs.GetInt(MyGameConstants.unlockedLevelPref, 1) == Menus_Script_Handler.msh.level.Length && PlayerPrefs.GetInt(MyGameConstants.robot1, 0) == 1 && PlayerPrefs.GetInt(MyGameConstants.robot2, 0) == 1 && PlayerPrefs.GetInt(MyGameConstants.robot3, 0) == 1
+        if (PlayerPrefs.GetInt(MyGameConstants.unlockedLevelPref, 1) >= Menus_Script_Handler.msh.level.Length && PlayerPrefs.GetInt(MyGameConstants.robot1, 0) == 1 && PlayerPrefs.GetInt(MyGameConstants.robot2, 0) == 1 && PlayerPrefs.GetInt(MyGameConstants.robot3, 0) == 1
                && PlayerPrefs.GetInt(MyGameConstants.robot4, 0) == 1 && PlayerPrefs.GetInt(MyGameConstants.robot5, 0) == 1)
         {
             StoreButtons[5].GetComponent<Button>().interactable = false;

@@ -68,7 +68,7 @@ public class MyGameConstants
 
 	public static void AddCash( int  cashParam)
 	{
-		PlayerPrefs.SetInt (cashPref, cashParam );
+		PlayerPrefs.SetInt (cashPref, PlayerPrefs.GetInt (cashPref) + cashParam );
 	}
 
 }

@@ -382,13 +382,13 @@ public class GameplayTests : GameTest
 	}
 
 	[Fact]
-	public void O1_CashStartsAtTenAndThenKeepsWhatIsSaved()
+	public void O1_CashStartsAtTenThenKeepsWhatIsSetAndAddsToIt()
 	{
 		Assert.EndsWith("10\n", Do("call MyGameConstants getCash"));
 		Assert.Equal(10, Get(K.cashPref));
 		Do("call MyGameConstants SetCash 25");
 		Assert.Equal(25, K.getCash());
 		Do("call MyGameConstants AddCash 40");
-		Assert.Equal(40, K.getCash());
+		Assert.Equal(65, K.getCash());
 	}
 }

@@ -195,12 +195,14 @@ public class MenuTests : GameTest
 	}
 
 	[Fact]
-	public void LevelSelectionOpensOnceAllTenLevelsAreCompleted()
+	public void WinningLevelTenOpensEveryLevelAndLocksTheLevelUnlockInTheStore()
 	{
-		Set(K.unlockedLevelPref, 11);
-		Set(K.isFirstTime, 1);
-		Do("call Menus_Script_Handler playButton", "wait 0.2");
+		StartLevel(10);
+		const string kill = "call LevelViewModel_Handler EnemiesKilled";
+		Do("wait 2.1", kill, kill, kill, "wait 2.1", "trigger case Player", "wait 2.1", "call Gameplay_Script_Handler next_button_pressed", "wait 0.2");
+		Assert.Equal(11, Get(K.unlockedLevelPref));
 		Assert.True(Menu.level_selection.activeSelf);
+		Assert.False(StoreButtons()[2]);
 		Assert.DoesNotContain(true, Locks());
 		Assert.False(Menu.UnlockEverything_Dialogue.activeSelf);
 		Assert.False(Menu.rewardedAdsButton.activeSelf);
