@@ -33,6 +33,7 @@ public abstract class GameTest
 		return output.ToString();
 	}
 
+	protected const string Kill = "call LevelViewModel_Handler EnemiesKilled";
 	protected static Gameplay_Script_Handler Game => Gameplay_Script_Handler.gsh;
 	protected static Menus_Script_Handler Menu => Menus_Script_Handler.msh;
 	protected static RobotSelectionHandler Robots => RobotSelectionHandler.rsh;

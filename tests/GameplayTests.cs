@@ -9,7 +9,6 @@ public class GameplayTests : GameTest
 {
 	static string Counter => Game.EnemiesCounter.transform.GetChild(0).GetChild(0).GetComponent<Text>().text;
 	static Transform Level(int n) => Game.totalLevels_Parent.transform.GetChild(n);
-	const string Kill = "call LevelViewModel_Handler EnemiesKilled";
 
 	[Fact]
 	public void G1_StartingALevelPutsTheSavedRobotOnItsSpawnPoint()

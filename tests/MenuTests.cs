@@ -198,8 +198,7 @@ public class MenuTests : GameTest
 	public void WinningLevelTenOpensEveryLevelAndLocksTheLevelUnlockInTheStore()
 	{
 		StartLevel(10);
-		const string kill = "call LevelViewModel_Handler EnemiesKilled";
-		Do("wait 2.1", kill, kill, kill, "wait 2.1", "trigger case Player", "wait 2.1", "call Gameplay_Script_Handler next_button_pressed", "wait 0.2");
+		Do("wait 2.1", Kill, Kill, Kill, "wait 2.1", "trigger case Player", "wait 2.1", "call Gameplay_Script_Handler next_button_pressed", "wait 0.2");
 		Assert.Equal(11, Get(K.unlockedLevelPref));
 		Assert.True(Menu.level_selection.activeSelf);
 		Assert.False(StoreButtons()[2]);
