@@ -551,9 +551,9 @@ public class Gameplay_Script_Handler : MonoBehaviour, IGSSInAppPurchases
 			SoundManager_Script._instance.gp_Sound_Stop ();
 		}
 		hide_all_game_play_buttons ();
-		// The pause ad and the near-stop of time wait 1.2 seconds of scaled time, while the pause
-		// dialog appears at once.
-		StartCoroutine (delayedTimeScaler_Pause ());
+		// The pause ad and the near-stop of time wait 1.2 seconds of scaled time (a resume before
+		// then cancels both), while the pause dialog appears at once.
+		StartCoroutine ("delayedTimeScaler_Pause");
 		pause_dailoug.SetActive (true);
 
 	}
@@ -639,6 +639,7 @@ public class Gameplay_Script_Handler : MonoBehaviour, IGSSInAppPurchases
 			SoundManager_Script._instance.buttonClickSound ();
 			SoundManager_Script._instance.gp_Sound_Resume ();
 		}
+		StopCoroutine ("delayedTimeScaler_Pause");
 		show_all_game_play_buttons ();
 		Time.timeScale = 1f;
 		pause_dailoug.SetActive (false);

@@ -72,8 +72,8 @@ public class MannaScript : MonoBehaviour
     }
 
     /// <summary>
-    /// The health at pickup time is saved and written back after 10 seconds, so any damage taken
-    /// while the jacket is on is undone.
+    /// The health at pickup time is saved and written back after 10 seconds where it is higher, so
+    /// any damage taken while the jacket is on is undone and any healing is kept.
     /// </summary>
     public IEnumerator ShieldCoroutine()
     {
@@ -85,7 +85,7 @@ public class MannaScript : MonoBehaviour
         Gameplay_Script_Handler.gsh.ArmourJacket.SetActive(true);
         CurrentShieldHealth = Player.GetComponent<Invector.CharacterController.vThirdPersonController>().currentHealth;
         yield return new WaitForSeconds(10);
-        Player.GetComponent<Invector.CharacterController.vThirdPersonController>().currentHealth = CurrentShieldHealth;
+        Player.GetComponent<Invector.CharacterController.vThirdPersonController>().currentHealth = Mathf.Max(CurrentShieldHealth, Player.GetComponent<Invector.CharacterController.vThirdPersonController>().currentHealth);
         Gameplay_Script_Handler.gsh.ArmourBodyMeshes.SetActive(true);
         Gameplay_Script_Handler.gsh.ArmourJacket.SetActive(false);
         gameObject.SetActive(false);

@@ -125,6 +125,8 @@ namespace UnityEngine
 	{
 		internal bool awoken, live, started;
 		public void StartCoroutine(IEnumerator routine) => Engine.StartCoroutine(this, routine);
+		public void StartCoroutine(string methodName) => Engine.StartCoroutine(this, methodName);
+		public void StopCoroutine(string methodName) => Engine.StopCoroutine(this, methodName);
 	}
 
 	public struct Vector3
@@ -180,6 +182,11 @@ namespace UnityEngine
 		public static float timeScale = 1, deltaTime;
 	}
 
+	public static class Mathf
+	{
+		public static float Max(float a, float b) => Math.Max(a, b);
+	}
+
 	public static class Input
 	{
 		public static bool GetKeyDown(KeyCode key) => Engine.keysDown.Contains(key);
@@ -230,6 +237,7 @@ namespace UnityEngine
 		{
 			public MonoBehaviour owner;
 			public IEnumerator body;
+			public string name;
 			public double until;
 			public int frame;
 		}
@@ -379,6 +387,14 @@ namespace UnityEngine
 
 		internal static void StartCoroutine(MonoBehaviour owner, IEnumerator body) =>
 			Advance(new Routine { owner = owner, body = body });
+
+		/// <summary>A coroutine started by its method's name, which only StopCoroutine with that name stops.</summary>
+		internal static void StartCoroutine(MonoBehaviour owner, string methodName) =>
+			Advance(new Routine { owner = owner, name = methodName, body = (IEnumerator)owner.GetType()
+				.GetMethod(methodName, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).Invoke(owner, null) });
+
+		internal static void StopCoroutine(MonoBehaviour owner, string methodName) =>
+			routines.RemoveAll(r => r.owner == owner && r.name == methodName);
 
 		static void Advance(Routine r)
 		{

@@ -302,6 +302,9 @@ public class GameplayTests : GameTest
 		Assert.Equal(1f, Time.timeScale);
 		Assert.True(game.gp_1.activeSelf);
 		Assert.False(game.pause_dailoug.activeSelf);
+		// A resume within the 1.2 seconds leaves time running.
+		Do("key Escape", "wait 0.5", "call Gameplay_Script_Handler resume_game_play", "wait 1.2");
+		Assert.Equal(1f, Time.timeScale);
 	}
 
 	[Fact]
