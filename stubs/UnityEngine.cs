@@ -390,8 +390,7 @@ namespace UnityEngine
 
 		/// <summary>A coroutine started by its method's name, which only StopCoroutine with that name stops.</summary>
 		internal static void StartCoroutine(MonoBehaviour owner, string methodName) =>
-			Advance(new Routine { owner = owner, name = methodName, body = (IEnumerator)owner.GetType()
-				.GetMethod(methodName, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).Invoke(owner, null) });
+			Advance(new Routine { owner = owner, name = methodName, body = (IEnumerator)Method(owner, methodName).Invoke(owner, null) });
 
 		internal static void StopCoroutine(MonoBehaviour owner, string methodName) =>
 			routines.RemoveAll(r => r.owner == owner && r.name == methodName);
@@ -411,12 +410,19 @@ namespace UnityEngine
 		/// <summary>Calls a script's message by name, public or private; an exception is printed and play goes on.</summary>
 		internal static void Send(MonoBehaviour b, string methodName, params object[] args)
 		{
-			var key = (b.GetType(), methodName);
-			if (!methods.TryGetValue(key, out var method))
-				methods[key] = method = b.GetType().GetMethod(methodName, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
+			var method = Method(b, methodName);
 			if (method == null) return;
 			try { method.Invoke(b, method.GetParameters().Length == 0 ? null : args); }
 			catch (TargetInvocationException e) { Report(e.InnerException); }
+		}
+
+		/// <summary>A script's method by name, public or private, or null; looked up once per type.</summary>
+		static MethodInfo Method(MonoBehaviour b, string methodName)
+		{
+			var key = (b.GetType(), methodName);
+			if (!methods.TryGetValue(key, out var method))
+				methods[key] = method = b.GetType().GetMethod(methodName, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
+			return method;
 		}
 
 		static void Report(Exception e) => Console.WriteLine("Exception: " + e);
