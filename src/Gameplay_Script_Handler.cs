@@ -395,10 +395,10 @@ public class Gameplay_Script_Handler : MonoBehaviour, IGSSInAppPurchases
 		showingPrimaryObjectives = true;
 	}
 
-	void initializeObjective_Text (int temp)
+	void initializeObjective_Text (int index)
 	{
-		// temp indexes the level's secObjective array and must be inside its bounds.
-		objectives.text = totalLevels[selectedLevel_Prefs].GetComponent<LevelViewModel_Handler>().secObjective[temp];
+		// index must lie inside the level's secObjective array.
+		objectives.text = totalLevels[selectedLevel_Prefs].GetComponent<LevelViewModel_Handler>().secObjective[index];
 		objective_dailoug.SetActive (true);
 	}
 
@@ -412,9 +412,9 @@ public class Gameplay_Script_Handler : MonoBehaviour, IGSSInAppPurchases
 		initializeObjective_Text ();
 	}
 
-	public void showSecondaryObjectives (int temp)
+	public void showSecondaryObjectives (int index)
 	{
-		initializeObjective_Text (temp);
+		initializeObjective_Text (index);
 	}
 
 	// Update is called once per frame

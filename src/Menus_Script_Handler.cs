@@ -262,47 +262,47 @@ public class Menus_Script_Handler : MonoBehaviour , IGSSInAppPurchases
 		}
 	}
 
-	public void aboutUsDialoug(bool temp)
+	public void aboutUsDialoug(bool open)
 	{
 		if (SoundManager_Script._instance != null)
 		{
 			SoundManager_Script._instance.buttonClickSound ();
 		}
-		if (temp == true)
+		if (open == true)
 		{
 			aboutUs_Dialoug.SetActive (true);
 		}
-		else if (temp == false)
+		else if (open == false)
 		{
 			aboutUs_Dialoug.SetActive (false);
 		}
 	}
 
-	public void settingsDialoug(bool temp)
+	public void settingsDialoug(bool open)
 	{
 		if (SoundManager_Script._instance != null)
 		{
 			SoundManager_Script._instance.buttonClickSound ();
 		}
-		if (temp == true)
+		if (open == true)
 		{
 			settings_Dialoug.SetActive (true);
-		} else if (temp == false)
+		} else if (open == false)
 		{
 			settings_Dialoug.SetActive (false);
 		}
 	}
 
-	public void StoreDialoug(bool temp)
+	public void StoreDialoug(bool open)
 	{
 		if (SoundManager_Script._instance != null)
 		{
 			SoundManager_Script._instance.buttonClickSound ();
 		}
-		if (temp == true)
+		if (open == true)
 		{
 			StoreDialouge.SetActive (true);
-		} else if (temp == false)
+		} else if (open == false)
 		{
 			StoreDialouge.SetActive (false);
 		}
@@ -406,14 +406,14 @@ public class Menus_Script_Handler : MonoBehaviour , IGSSInAppPurchases
 		level_selection_initaliztion ( );
 	}
 
-	public void changeQuality_Settings(int temp)
+	public void changeQuality_Settings(int quality)
 	{
 		if (SoundManager_Script._instance != null)
 		{
 			SoundManager_Script._instance.buttonClickSound ();
 		}
 
-		switch (temp)
+		switch (quality)
 		{
 		case 1:
 			QualitySettings.SetQualityLevel (1, false);
