@@ -31,7 +31,7 @@ public class MannaScript : MonoBehaviour
                 SoundManager.GetComponent<AudioSource>().Play();
                 if (Gameplay_Script_Handler.gsh.selectedLevel_Prefs == 1)
                 {
-                    CheckHealthNpOtion();
+                    CheckHealthAndStamina();
                 }
                 gameObject.SetActive(false);
 
@@ -54,7 +54,7 @@ public class MannaScript : MonoBehaviour
             SoundManager.GetComponent<AudioSource>().Play();
             if (Gameplay_Script_Handler.gsh.selectedLevel_Prefs == 1)
             {
-                CheckHealthNpOtion();
+                CheckHealthAndStamina();
             }
             gameObject.SetActive(false);
         }
@@ -104,7 +104,7 @@ public class MannaScript : MonoBehaviour
     /// The level 1 prompt ends only when stamina is at least 30 and health at least 40, for example
     /// after two health pickups from the landing value of 20.
     /// </summary>
-    public void CheckHealthNpOtion()
+    public void CheckHealthAndStamina()
     {
 
         if (Gameplay_Script_Handler.gsh.ShooterThirdPerson.GetComponent<Invector.CharacterController.vThirdPersonController>().currentStamina >= 30 &&
