@@ -603,18 +603,15 @@ public class Gameplay_Script_Handler : MonoBehaviour, IGSSInAppPurchases
 		// 0.5 time scale the 2.2 second wait takes about 4.4 real seconds.
 		if(selectedLevel_Prefs == 3 || selectedLevel_Prefs == 8 || selectedLevel_Prefs == 6)
 		{
-			if(selectedLevel_Prefs == 3 || selectedLevel_Prefs == 8 || selectedLevel_Prefs == 6)
+			for(int i = 0; i < GenericCutscene.transform.childCount; i++)
 			{
-				for(int i = 0; i < GenericCutscene.transform.childCount; i++)
-				{
-					GenericCutscene.transform.GetChild(i).transform.position = ShooterThirdPerson.transform.position;
-					GenericCutscene.transform.GetChild(i).transform.rotation = ShooterThirdPerson.transform.rotation;
-				}
-				GenericCutscene.SetActive(true);
-				Time.timeScale = 0.5f;
-				yield return new WaitForSeconds(2.2f);
-				Time.timeScale = 1.0f;
+				GenericCutscene.transform.GetChild(i).transform.position = ShooterThirdPerson.transform.position;
+				GenericCutscene.transform.GetChild(i).transform.rotation = ShooterThirdPerson.transform.rotation;
 			}
+			GenericCutscene.SetActive(true);
+			Time.timeScale = 0.5f;
+			yield return new WaitForSeconds(2.2f);
+			Time.timeScale = 1.0f;
 		}
 		// A further two seconds pass before the win dialog in every level.
 		yield return new WaitForSeconds(2);
