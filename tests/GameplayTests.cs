@@ -11,7 +11,7 @@ public class GameplayTests : GameTest
 	static Transform Level(int n) => Game.totalLevels_Parent.transform.GetChild(n);
 
 	[Fact]
-	public void G1_StartingALevelPutsTheSavedRobotOnItsSpawnPoint()
+	public void StartingALevelPutsTheSavedRobotOnItsSpawnPoint()
 	{
 		var game = StartLevel(4, robot: 2);
 		Assert.Contains("Music plays gpSound", Do());
@@ -76,7 +76,7 @@ public class GameplayTests : GameTest
 	}
 
 	[Fact]
-	public void G2_ObjectiveOkShowsTheEnemiesAndTheTutorial()
+	public void ObjectiveOkShowsTheEnemiesAndTheTutorial()
 	{
 		var game = StartLevel(2);
 		Do("wait 4.4", "call Gameplay_Script_Handler Ok_dailoug_pressed");
@@ -92,7 +92,7 @@ public class GameplayTests : GameTest
 	}
 
 	[Fact]
-	public void G3_TheHelicopterLandsThePlayerWeakAndBringsThePickups()
+	public void TheHelicopterLandsThePlayerWeakAndBringsThePickups()
 	{
 		var game = StartLevel(1, robot: 3);
 		Do("wait 2.1", "call Gameplay_Script_Handler Ok_dailoug_pressed");
@@ -111,7 +111,7 @@ public class GameplayTests : GameTest
 	}
 
 	[Fact]
-	public void G4_Level1PickupsHealAndCompleteTheLevelAtStamina30AndHealth40()
+	public void Level1PickupsHealAndCompleteTheLevelAtStamina30AndHealth40()
 	{
 		var game = Land();
 		var energy = Find("EnergyDrink");
@@ -163,7 +163,7 @@ public class GameplayTests : GameTest
 	}
 
 	[Fact]
-	public void G5_KillingEveryEnemyCompletesTheLevel()
+	public void KillingEveryEnemyCompletesTheLevel()
 	{
 		var game = StartLevel(7);
 		Do("wait 0.02");
@@ -204,7 +204,7 @@ public class GameplayTests : GameTest
 	}
 
 	[Fact]
-	public void G6_TheMapAndTheBriefcase()
+	public void TheMapAndTheBriefcase()
 	{
 		var game = StartLevel(7);
 		var map = Find("map");
@@ -222,7 +222,7 @@ public class GameplayTests : GameTest
 	}
 
 	[Fact]
-	public void G7_CompletingTheHighestLevelUnlocksTheNextAndAddsItsReward()
+	public void CompletingTheHighestLevelUnlocksTheNextAndAddsItsReward()
 	{
 		Set(K.XP, 500);
 		var game = StartLevel(7);
@@ -267,7 +267,7 @@ public class GameplayTests : GameTest
 	}
 
 	[Fact]
-	public void G8_FailingShowsTheFailWindowThenRestartOrHome()
+	public void FailingShowsTheFailWindowThenRestartOrHome()
 	{
 		Set(K.GodMode, 1);
 		var game = StartLevel(7);
@@ -289,7 +289,7 @@ public class GameplayTests : GameTest
 	}
 
 	[Fact]
-	public void G9_PauseStopsTimeAfterAMomentAndResumeBringsItBack()
+	public void PauseStopsTimeAfterAMomentAndResumeBringsItBack()
 	{
 		var game = StartLevel(7);
 		Do("key Escape", "wait 0.04");
@@ -308,7 +308,7 @@ public class GameplayTests : GameTest
 	}
 
 	[Fact]
-	public void G10_StorePurchasesAreRefusedAndAmmoPacksGiveTimeBack()
+	public void StorePurchasesAreRefusedAndAmmoPacksGiveTimeBack()
 	{
 		var game = StartLevel(3);
 		Do("wait 2.1", "call Gameplay_Script_Handler StoreOpened");
@@ -349,7 +349,7 @@ public class GameplayTests : GameTest
 	}
 
 	[Fact]
-	public void G11_RewardedVideoGivesThirtyAmmo()
+	public void RewardedVideoGivesThirtyAmmo()
 	{
 		var game = StartLevel(2);
 		Do("call Gameplay_Script_Handler StoreOpened", "call Gameplay_Script_Handler RewardedVideoShow");
@@ -360,7 +360,7 @@ public class GameplayTests : GameTest
 	}
 
 	[Fact]
-	public void G12_MapZoomTogglesExceptOnLevelOne()
+	public void MapZoomTogglesExceptOnLevelOne()
 	{
 		var game = StartLevel(7);
 		Do("call Gameplay_Script_Handler MapZoomer");
@@ -373,7 +373,7 @@ public class GameplayTests : GameTest
 	}
 
 	[Fact]
-	public void G13_RatingOpensTheRatePageOrTheFeedbackMail()
+	public void RatingOpensTheRatePageOrTheFeedbackMail()
 	{
 		var game = StartLevel(7);
 		var log = Do("call Gameplay_Script_Handler rateUSButton", "call Gameplay_Script_Handler DislikeButton", "call Gameplay_Script_Handler not_now_rate");
@@ -384,7 +384,7 @@ public class GameplayTests : GameTest
 	}
 
 	[Fact]
-	public void O1_CashStartsAtTenThenKeepsWhatIsSetAndAddsToIt()
+	public void CashStartsAtTenThenKeepsWhatIsSetAndAddsToIt()
 	{
 		Assert.EndsWith("10\n", Do("call MyGameConstants getCash"));
 		Assert.Equal(10, Get(K.cashPref));

@@ -11,7 +11,7 @@ public class MenuTests : GameTest
 	static bool[] Locks() => Menu.level.Select(l => l.transform.GetChild(0).gameObject.activeSelf).ToArray();
 
 	[Fact]
-	public void M1_OpeningPlaysMenuMusicShowsLoadingAndTakesTheStoreFlagsPrivacy()
+	public void OpeningPlaysMenuMusicShowsLoadingAndTakesTheStoreFlagsPrivacy()
 	{
 		var log = Do("wait 4.9");
 		Assert.Contains("Music plays mmSound", log);
@@ -25,7 +25,7 @@ public class MenuTests : GameTest
 	}
 
 	[Fact]
-	public void M2_AboutUsOpensWithItsTextAndCloses()
+	public void AboutUsOpensWithItsTextAndCloses()
 	{
 		Do("call Menus_Script_Handler aboutUsDialoug true");
 		Assert.Equal(Menu.aboutUs_text, Find("aboutUs_Text_UI").GetComponent<Text>().text);
@@ -34,7 +34,7 @@ public class MenuTests : GameTest
 	}
 
 	[Fact]
-	public void M3_SettingsSetTheQualityAndSwapTheSprites()
+	public void SettingsSetTheQualityAndSwapTheSprites()
 	{
 		Do("call Menus_Script_Handler settingsDialoug true");
 		Assert.True(Menu.settings_Dialoug.activeSelf);
@@ -50,7 +50,7 @@ public class MenuTests : GameTest
 	}
 
 	[Fact]
-	public void M4_LinksOpenTheirUrls()
+	public void LinksOpenTheirUrls()
 	{
 		var log = Do(new[] { "rateUSButton", "moreAppsButton", "visitFacebook", "visitYoutube", "visitTwitter", "visitGooglePlus", "privacyButton_Click" }
 			.Select(method => "call Menus_Script_Handler " + method).ToArray());
@@ -61,7 +61,7 @@ public class MenuTests : GameTest
 	}
 
 	[Fact]
-	public void M5_StoreOpensWithOwnedItemsNotInteractableAndInitialisesTheStore()
+	public void StoreOpensWithOwnedItemsNotInteractableAndInitialisesTheStore()
 	{
 		Set(K.GodMode, 1);
 		var log = Do("wait 0.02", "call Menus_Script_Handler StoreDialoug true", "call Menus_Script_Handler loadStore");
@@ -90,7 +90,7 @@ public class MenuTests : GameTest
 	}
 
 	[Fact]
-	public void M6_MenuPurchasesAreRefusedAndRestoreRestoresNothing()
+	public void MenuPurchasesAreRefusedAndRestoreRestoresNothing()
 	{
 		var log = Do(new[] { "RemoveAdsButtonPressed", "unlockAllButtonPressed", "GodModePressed", "DoubleDamagePressed", "TwelveThousandCoins", "TwentyFiveThousandCoins",
 			"ThirtySevenThousandCoins", "FiftyThreeThousandCoins", "SixtyFiveThousandCoins", "UnlockEverything", "RestoreButtonClick" }
@@ -134,7 +134,7 @@ public class MenuTests : GameTest
 	}
 
 	[Fact]
-	public void M7_RobotScreenSwitchesUnlocksAndGoesOnToTheLevels()
+	public void RobotScreenSwitchesUnlocksAndGoesOnToTheLevels()
 	{
 		Set(K.XP, 30000);
 		Set(K.robot3, 1);
@@ -171,7 +171,7 @@ public class MenuTests : GameTest
 	}
 
 	[Fact]
-	public void M8_LevelSelectionPlaysOnlyUnlockedLevelsAndEscapeGoesBack()
+	public void LevelSelectionPlaysOnlyUnlockedLevelsAndEscapeGoesBack()
 	{
 		Set(K.unlockedLevelPref, 2);
 		Set(K.isFirstTime, 1);
@@ -208,7 +208,7 @@ public class MenuTests : GameTest
 	}
 
 	[Fact]
-	public void M9_RewardedAdUnlocksTheNextLevelAndItsButtonsGoOnceAllAre()
+	public void RewardedAdUnlocksTheNextLevelAndItsButtonsGoOnceAllAre()
 	{
 		Set(K.unlockedLevelPref, 8);
 		Set(K.isFirstTime, 1);
@@ -223,7 +223,7 @@ public class MenuTests : GameTest
 	}
 
 	[Fact]
-	public void M10_BackFromGameplayOpensTheLevelSelectionAtOnce()
+	public void BackFromGameplayOpensTheLevelSelectionAtOnce()
 	{
 		PlayerPrefs.SetString("Coming_From_GP", "Yes");
 		Set(K.isFirstTime, 1);
