@@ -3,7 +3,6 @@ using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Xunit;
-using K = MyGameConstants;
 
 public class GameplayTests : GameTest
 {
@@ -224,13 +223,13 @@ public class GameplayTests : GameTest
 	[Fact]
 	public void CompletingTheHighestLevelUnlocksTheNextAndAddsItsReward()
 	{
-		Set(K.XP, 500);
+		Set(MyGameConstants.XP, 500);
 		var game = StartLevel(7);
 		var log = Do("wait 0.02", "trigger case Player", "wait 2.1");
-		Assert.Equal(8, Get(K.unlockedLevelPref));
+		Assert.Equal(8, Get(MyGameConstants.unlockedLevelPref));
 		Assert.Contains("LevelEndSound plays levelComplete", log);
 		Assert.False(Level(7).gameObject.activeSelf);
-		Assert.Equal((7500, "   7500"), (Get(K.XP), game.Xptext.text));
+		Assert.Equal((7500, "   7500"), (Get(MyGameConstants.XP), game.Xptext.text));
 		Assert.DoesNotContain("Ad: placement 2", log);
 		Assert.Contains("Ad: placement 2", Do("wait 1.7"));
 		Assert.True(Time.timeScale < 0.001f);
@@ -244,10 +243,10 @@ public class GameplayTests : GameTest
 	public void ReplayingALowerLevelUnlocksNothing()
 	{
 		var game = StartLevel(7);
-		Set(K.unlockedLevelPref, 9);
+		Set(MyGameConstants.unlockedLevelPref, 9);
 		Do("wait 0.02", "trigger case Player", "wait 2.1");
 		Assert.True(game.level_complete.activeSelf);
-		Assert.Equal(9, Get(K.unlockedLevelPref));
+		Assert.Equal(9, Get(MyGameConstants.unlockedLevelPref));
 	}
 
 	[Fact]
@@ -262,14 +261,14 @@ public class GameplayTests : GameTest
 			}
 			game.xp = xp;
 			game.next_button_pressed();
-			Assert.Equal(robotScreen, Get(K.characterSelection));
+			Assert.Equal(robotScreen, Get(MyGameConstants.characterSelection));
 		}
 	}
 
 	[Fact]
 	public void FailingShowsTheFailWindowThenRestartOrHome()
 	{
-		Set(K.GodMode, 1);
+		Set(MyGameConstants.GodMode, 1);
 		var game = StartLevel(7);
 		Do("call Gameplay_Script_Handler LevelFailDelayed", "wait 2.9");
 		Assert.False(game.level_fail.activeSelf);
@@ -344,7 +343,7 @@ public class GameplayTests : GameTest
 		}
 		game.PurchaseSuccessful(Id(5));
 		game.PurchaseSuccessful(Id(6));
-		Assert.Equal((1, 1), (Get(K.GodMode), Get(K.DoubleDamage)));
+		Assert.Equal((1, 1), (Get(MyGameConstants.GodMode), Get(MyGameConstants.DoubleDamage)));
 		Assert.Equal(new[] { false, false }, Interactable(game.GodMode, game.DoubleDamage));
 	}
 
@@ -356,7 +355,7 @@ public class GameplayTests : GameTest
 		Assert.Equal(30, Weapon.ammo);
 		Assert.False(game.StoreButton.activeSelf);
 		Assert.Equal(1f, Time.timeScale);
-		Assert.Equal(2, Get(K.unlockedLevelPref));
+		Assert.Equal(2, Get(MyGameConstants.unlockedLevelPref));
 	}
 
 	[Fact]
@@ -387,10 +386,10 @@ public class GameplayTests : GameTest
 	public void CashStartsAtTenThenKeepsWhatIsSetAndAddsToIt()
 	{
 		Assert.EndsWith("10\n", Do("call MyGameConstants getCash"));
-		Assert.Equal(10, Get(K.cashPref));
+		Assert.Equal(10, Get(MyGameConstants.cashPref));
 		Do("call MyGameConstants SetCash 25");
-		Assert.Equal(25, K.getCash());
+		Assert.Equal(25, MyGameConstants.getCash());
 		Do("call MyGameConstants AddCash 40");
-		Assert.Equal(65, K.getCash());
+		Assert.Equal(65, MyGameConstants.getCash());
 	}
 }

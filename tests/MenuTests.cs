@@ -3,7 +3,6 @@ using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Xunit;
-using K = MyGameConstants;
 
 public class MenuTests : GameTest
 {
@@ -63,7 +62,7 @@ public class MenuTests : GameTest
 	[Fact]
 	public void StoreOpensWithOwnedItemsNotInteractableAndInitialisesTheStore()
 	{
-		Set(K.GodMode, 1);
+		Set(MyGameConstants.GodMode, 1);
 		var log = Do("wait 0.02", "call Menus_Script_Handler StoreDialoug true", "call Menus_Script_Handler loadStore");
 		Assert.True(Menu.StoreDialouge.activeSelf);
 		Assert.Equal(new[] { false, true, true, true, true, true }, StoreButtons());
@@ -75,15 +74,15 @@ public class MenuTests : GameTest
 	[Fact]
 	public void StoreButtonsLockOnlyWhatIsOwnedInFull()
 	{
-		Set(K.unlockedLevelPref, 10);
+		Set(MyGameConstants.unlockedLevelPref, 10);
 		for (int robot = 1; robot <= 4; robot++)
 		{
 			Set("robot" + robot, 1);
 		}
 		Do("wait 0.02");
 		Assert.Equal(new[] { true, true, false, true, true, true }, StoreButtons());
-		Set(K.DoubleDamage, 1);
-		Set(K.robot5, 1);
+		Set(MyGameConstants.DoubleDamage, 1);
+		Set(MyGameConstants.robot5, 1);
 		ConsoliGSSUtills.removeAds();
 		InAppsPreferencesHandler.InappsInstance.StoreButtonChecker();
 		Assert.Equal(new[] { true, false, false, false, false, false }, StoreButtons());
@@ -102,7 +101,7 @@ public class MenuTests : GameTest
 		}
 		Assert.Contains("nothing to restore", log);
 		Assert.False(ConsoliGSSUtills.areAdsRemoved());
-		Assert.Equal(0, Get(K.GodMode) + Get(K.DoubleDamage) + Get(K.XP) + Get(K.unlockedLevelPref) + Get(K.robot1));
+		Assert.Equal(0, Get(MyGameConstants.GodMode) + Get(MyGameConstants.DoubleDamage) + Get(MyGameConstants.XP) + Get(MyGameConstants.unlockedLevelPref) + Get(MyGameConstants.robot1));
 	}
 
 	[Fact]
@@ -114,21 +113,21 @@ public class MenuTests : GameTest
 		Assert.False(Menu.RemoveAdsButton.activeSelf);
 		Menu.PurchaseSuccessful(Id(5));
 		Menu.PurchaseSuccessful(Id(6));
-		Assert.Equal((1, 1), (Get(K.GodMode), Get(K.DoubleDamage)));
+		Assert.Equal((1, 1), (Get(MyGameConstants.GodMode), Get(MyGameConstants.DoubleDamage)));
 		foreach (var (sku, coins) in new[] { (8, 12000), (9, 25000), (10, 37000), (11, 53000), (12, 65000) })
 		{
-			int before = Get(K.XP);
+			int before = Get(MyGameConstants.XP);
 			Menu.PurchaseSuccessful(Id(sku));
-			Assert.Equal(before + coins, Get(K.XP));
+			Assert.Equal(before + coins, Get(MyGameConstants.XP));
 		}
-		Assert.Equal(192000, Get(K.totalCoinsEarned));
+		Assert.Equal(192000, Get(MyGameConstants.totalCoinsEarned));
 		Assert.Equal("192000", Robots.CoinsText.text);
 		Menu.PurchaseSuccessful(Id(1));
-		Assert.Equal(10, Get(K.unlockedLevelPref));
+		Assert.Equal(10, Get(MyGameConstants.unlockedLevelPref));
 		Assert.DoesNotContain(true, Locks());
 		Assert.Equal(new[] { false, false, false, false, true, true }, StoreButtons());
 		Menu.PurchaseSuccessful(Id(13));
-		Assert.Equal(5, new[] { K.robot1, K.robot2, K.robot3, K.robot4, K.robot5 }.Sum(Get));
+		Assert.Equal(5, new[] { MyGameConstants.robot1, MyGameConstants.robot2, MyGameConstants.robot3, MyGameConstants.robot4, MyGameConstants.robot5 }.Sum(Get));
 		Assert.False(Robots.UnlockAllButton.activeSelf);
 		Assert.DoesNotContain(true, StoreButtons());
 	}
@@ -136,9 +135,9 @@ public class MenuTests : GameTest
 	[Fact]
 	public void RobotScreenSwitchesUnlocksAndGoesOnToTheLevels()
 	{
-		Set(K.XP, 30000);
-		Set(K.robot3, 1);
-		Set(K.characterPrefs, 3);
+		Set(MyGameConstants.XP, 30000);
+		Set(MyGameConstants.robot3, 1);
+		Set(MyGameConstants.characterPrefs, 3);
 		Do("wait 0.02", "call Menus_Script_Handler playButton_new");
 		Assert.False(Menu.main_menu_screen.activeSelf);
 		Assert.True(Robots.Robots[3].activeInHierarchy);
@@ -148,9 +147,9 @@ public class MenuTests : GameTest
 		Assert.True(Robots.UnlockButton.activeSelf);
 		Assert.False(Robots.PlayButton.activeSelf);
 		Assert.Equal("22000", Robots.PriceText.text);
-		Assert.Equal(3, Get(K.characterPrefs));
+		Assert.Equal(3, Get(MyGameConstants.characterPrefs));
 		Do("call RobotSelectionHandler UnlockRobot");
-		Assert.Equal((8000, 1, 1), (Get(K.XP), Get(K.robot1), Get(K.characterPrefs)));
+		Assert.Equal((8000, 1, 1), (Get(MyGameConstants.XP), Get(MyGameConstants.robot1), Get(MyGameConstants.characterPrefs)));
 		Assert.Equal("8000", Robots.CoinsText.text);
 		Assert.True(Robots.PlayButton.activeSelf);
 		Do("call Menus_Script_Handler playButton", "wait 0.5");
@@ -164,17 +163,17 @@ public class MenuTests : GameTest
 	[Fact]
 	public void UnlockingARobotWithoutEnoughCoinsSpendsNothing()
 	{
-		Set(K.XP, 21999);
+		Set(MyGameConstants.XP, 21999);
 		Do("wait 0.02", "call Menus_Script_Handler playButton_new", "call RobotSelectionHandler SwitchButtons 1", "call RobotSelectionHandler UnlockRobot");
 		Assert.True(Robots.NotEnoughCoins.activeSelf);
-		Assert.Equal((21999, 0, 0), (Get(K.XP), Get(K.robot1), Get(K.characterPrefs)));
+		Assert.Equal((21999, 0, 0), (Get(MyGameConstants.XP), Get(MyGameConstants.robot1), Get(MyGameConstants.characterPrefs)));
 	}
 
 	[Fact]
 	public void LevelSelectionPlaysOnlyUnlockedLevelsAndEscapeGoesBack()
 	{
-		Set(K.unlockedLevelPref, 2);
-		Set(K.isFirstTime, 1);
+		Set(MyGameConstants.unlockedLevelPref, 2);
+		Set(MyGameConstants.isFirstTime, 1);
 		Do("call Menus_Script_Handler playButton", "wait 0.2");
 		Assert.Equal(new[] { false, false, true, true, true, true, true, true, true, true }, Locks());
 		Assert.True(Menu.UnlockEverything_Dialogue.activeSelf);
@@ -189,7 +188,7 @@ public class MenuTests : GameTest
 		var log = Do("call Menus_Script_Handler PlayLevel 2");
 		Assert.EndsWith("Ad: MAIN_MENU_INTER\n", log);
 		Assert.True(Menu.loadingScreenObject.activeSelf);
-		Assert.Equal(2, Get(K.currentLevelPref));
+		Assert.Equal(2, Get(MyGameConstants.currentLevelPref));
 		Do("wait 0.02");
 		Assert.Equal(2, SceneManager.GetActiveScene().buildIndex);
 	}
@@ -199,7 +198,7 @@ public class MenuTests : GameTest
 	{
 		StartLevel(10);
 		Do("wait 2.1", Kill, Kill, Kill, "wait 2.1", "trigger case Player", "wait 2.1", "call Gameplay_Script_Handler next_button_pressed", "wait 0.2");
-		Assert.Equal(11, Get(K.unlockedLevelPref));
+		Assert.Equal(11, Get(MyGameConstants.unlockedLevelPref));
 		Assert.True(Menu.level_selection.activeSelf);
 		Assert.False(StoreButtons()[2]);
 		Assert.DoesNotContain(true, Locks());
@@ -210,14 +209,14 @@ public class MenuTests : GameTest
 	[Fact]
 	public void RewardedAdUnlocksTheNextLevelAndItsButtonsGoOnceAllAre()
 	{
-		Set(K.unlockedLevelPref, 8);
-		Set(K.isFirstTime, 1);
+		Set(MyGameConstants.unlockedLevelPref, 8);
+		Set(MyGameConstants.isFirstTime, 1);
 		Do("call Menus_Script_Handler playButton", "wait 0.2", "call Menus_Script_Handler showRewardedAd");
-		Assert.Equal(9, Get(K.unlockedLevelPref));
+		Assert.Equal(9, Get(MyGameConstants.unlockedLevelPref));
 		Assert.False(Menu.level[8].transform.GetChild(0).gameObject.activeSelf);
 		Assert.True(Menu.rewardedAdsButton.activeSelf);
 		Do("call Menus_Script_Handler showRewardedAd");
-		Assert.Equal(10, Get(K.unlockedLevelPref));
+		Assert.Equal(10, Get(MyGameConstants.unlockedLevelPref));
 		Assert.False(Menu.rewardedAdsButton.activeSelf);
 		Assert.False(Menu.unlockAllButton.activeSelf);
 	}
@@ -226,7 +225,7 @@ public class MenuTests : GameTest
 	public void BackFromGameplayOpensTheLevelSelectionAtOnce()
 	{
 		PlayerPrefs.SetString("Coming_From_GP", "Yes");
-		Set(K.isFirstTime, 1);
+		Set(MyGameConstants.isFirstTime, 1);
 		Do("wait 0.2");
 		Assert.True(Menu.level_selection.activeSelf);
 		Assert.False(Menu.main_menu_screen.activeSelf);
@@ -237,11 +236,11 @@ public class MenuTests : GameTest
 	public void BackFromGameplayWithARobotInReachOpensTheRobotScreen()
 	{
 		PlayerPrefs.SetString("Coming_From_GP", "Yes");
-		Set(K.characterSelection, 1);
+		Set(MyGameConstants.characterSelection, 1);
 		Do("wait 0.2");
 		Assert.True(Menu.robotSelection.activeSelf);
 		Assert.True(Menu.unlockAllCharsDialogue.activeSelf);
-		Assert.Equal(0, Get(K.characterSelection));
+		Assert.Equal(0, Get(MyGameConstants.characterSelection));
 		Do("call Menus_Script_Handler CloseUnlockallCharsDialogue");
 		Assert.False(Menu.unlockAllCharsDialogue.activeSelf);
 	}
